@@ -1,0 +1,12 @@
+namespace GooglePlayGames.BasicApi.Nearby
+{
+	/// <summary>
+	/// Found endpoints arrive with full details, but lost ones are reported by id only.
+	/// </summary>
+	public interface IDiscoveryListener
+	{
+		void OnEndpointFound(EndpointDetails discoveredEndpoint);
+
+		void OnEndpointLost(string lostEndpointId);
+	}
+}
