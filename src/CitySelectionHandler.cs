@@ -31,7 +31,7 @@ public class CitySelectionHandler : MonoBehaviour {
     }
     void UpdateCityText() {
         if (CityText) {
-            CityText.text = LocalizationManager.Instance.GetLocalizedText(MainConfigurationData.CitiesConfigurationData.TextID[CurrentSelectedCityIndex], GameStateManager.GD.Language, MainConfigurationData);
+            CityText.text = LocalizationManager.Instance.GetLocalizedText(MainConfigurationData.CitiesConfigurationData.TextID[CurrentSelectedCityIndex], GameStateManager.GD.Language);
         }
     }
     /// <summary>

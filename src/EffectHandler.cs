@@ -76,9 +76,9 @@ public class EffectHandler : MonoBehaviour {
                     if (Effect != null) {
                         for (int i = 0; i < Effect.Length; i++) {
                             if (Effect[i]) {
-                                // Each loop step reads Effect[0], so only the first effect's
-                                // animator decides when to return to idle.
-                                Animator A = Effect[0].GetComponent<Animator>();
+                                // Any effect whose animator is back in its idle state returns
+                                // the handler to idle.
+                                Animator A = Effect[i].GetComponent<Animator>();
                                 if (A) {
                                     AnimatorStateInfo I = A.GetCurrentAnimatorStateInfo(0);
                                     if (I.IsName(IdleAnimationName)) {

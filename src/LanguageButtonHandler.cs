@@ -75,7 +75,7 @@ public class LanguageButtonHandler : MonoBehaviour
 		LanguageText.text = GetCurrentLanguageStringLocalized(GameStateManager.GD.Language);
 		
 		// Set appropriate font
-		Font LanguageFont = LocalizationManager.Instance.GetLocalizedFont(GameStateManager.GD.Language, MainConfigurationData);
+		Font LanguageFont = LocalizationManager.Instance.GetLocalizedFont(GameStateManager.GD.Language);
 		if(LanguageFont)
 		{
 			LanguageText.font = LanguageFont;
@@ -92,19 +92,19 @@ public class LanguageButtonHandler : MonoBehaviour
 
 		if(GameStateManager.GD.Language == "Darija")
 		{
-			LanguageString = LocalizationManager.Instance.GetLocalizedText("ID_Language_ArabicMoroccanDialect", Language, MainConfigurationData);
+			LanguageString = LocalizationManager.Instance.GetLocalizedText("ID_Language_ArabicMoroccanDialect", Language);
 		}
 		else if(GameStateManager.GD.Language == "English")
 		{
-			LanguageString = LocalizationManager.Instance.GetLocalizedText("ID_Language_English", Language, MainConfigurationData);
+			LanguageString = LocalizationManager.Instance.GetLocalizedText("ID_Language_English", Language);
 		}
 		else if(GameStateManager.GD.Language == "Français")
 		{
-			LanguageString = LocalizationManager.Instance.GetLocalizedText("ID_Language_French", Language, MainConfigurationData);
+			LanguageString = LocalizationManager.Instance.GetLocalizedText("ID_Language_French", Language);
 		}
 		else if(GameStateManager.GD.Language == "ﻲﺑﺮﻋ")
 		{
-			LanguageString = LocalizationManager.Instance.GetLocalizedText("ID_Language_Arabic", Language, MainConfigurationData);
+			LanguageString = LocalizationManager.Instance.GetLocalizedText("ID_Language_Arabic", Language);
 		}
 		else
 		{

@@ -277,10 +277,13 @@ public class LocalizationManager
 		{
 			if(MainConfigurationData.LanguageConfigurationData)
 			{
-				// An unknown language returns -1 here and the font array access below then throws.
 				int LanguageIndex = GetLanguageIndex(Language, MainConfigurationData.LanguageConfigurationData);
 
-				if(UseExtraFont)
+				if(LanguageIndex == -1)
+				{
+					// An unknown language answers no font, so callers keep theirs.
+				}
+				else if(UseExtraFont)
 				{
 					LocalizedFont = MainConfigurationData.LanguageConfigurationData.ExtraFont[LanguageIndex];
 				}

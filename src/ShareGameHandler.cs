@@ -13,8 +13,8 @@ public class ShareGameHandler : MonoBehaviour {
 	
 
 	public void Share () {
-		string Subject = LocalizationManager.Instance.GetLocalizedText(SubjectTextID, GameStateManager.GD.Language, MainConfigurationData);
-		string Message = LocalizationManager.Instance.GetLocalizedText(MessageTextID, GameStateManager.GD.Language, MainConfigurationData) + "\n" + StoreURL;
+		string Subject = LocalizationManager.Instance.GetLocalizedText(SubjectTextID, GameStateManager.GD.Language);
+		string Message = LocalizationManager.Instance.GetLocalizedText(MessageTextID, GameStateManager.GD.Language) + "\n" + StoreURL;
 		// Empty path and type send text only, with no attachment.
 		AppMessageManager.Send(Subject, Message, string.Empty, string.Empty);
 	}
