@@ -92,6 +92,11 @@ namespace Play
 					HasQuit = true;
 					return;
 			}
+			if (!new[] { "click", "show", "trigger", "collide", "leave" }.Contains(words[0]))
+			{
+				Console.WriteLine("Unknown command: " + words[0]);
+				return;
+			}
 			GameObject target = Find(words[1]);
 			if (!target)
 			{
@@ -110,10 +115,8 @@ namespace Play
 				Engine.Trigger(target, other);
 			else if (words[0] == "collide")
 				Engine.Collide(target, other);
-			else if (words[0] == "leave")
-				Engine.Leave(target, other);
 			else
-				Console.WriteLine("Unknown command: " + words[0]);
+				Engine.Leave(target, other);
 		}
 
 		/// <summary>Words split at spaces; double quotes keep a name with spaces together.</summary>

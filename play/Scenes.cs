@@ -224,8 +224,9 @@ namespace Play
 			Label("RecapTitle", recapScreen, "ID_Recap");
 			Add<AudioLowPassFilter>(Obj("Main"));
 
-			// The lane controller moves a holder sideways; the car inside it drives along z.
-			GameObject lanes = Obj("Lanes", position: new Vector3(0, 0.5f, 0));
+			// The lane controller moves a holder sideways; the car inside it drives along z. The race
+			// starts away from the origin, where collected items are parked out of reach.
+			GameObject lanes = Obj("Lanes", position: new Vector3(0, 0.5f, 20));
 			GameObject car = UnityEngine.Object.Instantiate(vehicles.RacingModel[GameStateManager.GD.CurrentSelectedCarIndex]);
 			car.name = "Protagonist";
 			car.tag = "Player";
@@ -290,7 +291,7 @@ namespace Play
 
 			for (int i = 0; i < 3; i++)
 			{
-				GameObject traffic = UnityEngine.Object.Instantiate(vehicles.RacingModel[i], new Vector3(2 * (i - 1), 0.5f, 30 + 30 * i), Quaternion.identity);
+				GameObject traffic = UnityEngine.Object.Instantiate(vehicles.RacingModel[i], new Vector3(2 * (i - 1), 0.5f, 50 + 30 * i), Quaternion.identity);
 				traffic.name = "Car" + (i + 1);
 				traffic.tag = "Obstacle";
 				if (i == 2)
@@ -299,9 +300,9 @@ namespace Play
 
 			GameObject coins = Obj("Coins");
 			for (int i = 0; i < 5; i++)
-				Obj("CoinSlot" + (i + 1), coins, position: new Vector3(0, 0.5f, 20 + 10 * i));
+				Obj("CoinSlot" + (i + 1), coins, position: new Vector3(0, 0.5f, 40 + 10 * i));
 			Add<CollectableGroupHandler>(coins, c => c.Collectable = CoinPrefab);
-			foreach (var (name, type, z) in new[] { ("Invincibility", Collectable.Type.Invincible, 40f), ("Magnet", Collectable.Type.Magnet, 50f) })
+			foreach (var (name, type, z) in new[] { ("Invincibility", Collectable.Type.Invincible, 60f), ("Magnet", Collectable.Type.Magnet, 70f) })
 			{
 				GameObject pickup = Obj(name, position: new Vector3(2, 0.5f, z));
 				Add<BoxCollider>(pickup, b => b.isTrigger = true);
@@ -314,7 +315,7 @@ namespace Play
 				Add<AudioSource>(Find(name));
 			}
 
-			GameObject trampoline = Obj("Trampoline", position: new Vector3(-2, 0, 80));
+			GameObject trampoline = Obj("Trampoline", position: new Vector3(-2, 0, 100));
 			Add<BoxCollider>(trampoline, b => b.isTrigger = true);
 			Add<AudioSource>(trampoline);
 			Add<Trampoline>(trampoline, t => { t.ValidTags = new[] { "Player", "Obstacle" }; t.ShouldPlaySoundEffect = new[] { true, false }; t.Force = 300; });
@@ -327,10 +328,18 @@ namespace Play
 				Add<ParallaxEffect>(sky);
 			}
 			Add<BackgroundManager>(background, b => { b.BackgroundCount = 2; b.BackgroundNameList = new[] { "Day", "Night" }; b.BackgroundGameObjectList = skies; });
-			GameObject nightfall = Obj("Nightfall", position: new Vector3(0, 0, 150));
+			GameObject nightfall = Obj("Nightfall", position: new Vector3(0, 0, 170));
 			Add<BoxCollider>(nightfall, b => b.isTrigger = true);
 			Add<BackgroundEnabler>(nightfall, b => b.BackgroundName = "Night");
-			Add<DynamicCurvedWorkEffect>(curvedWorld, c => { c.Backgrounds = skies; c.GroundPusher = pusher; c.Curves = new[] { -0.001f, 0, 0.001f }; });
+			Add<DynamicCurvedWorkEffect>(curvedWorld, c =>
+			{
+				c.Backgrounds = skies;
+				c.GroundPusher = pusher;
+				c.Curves = new[] { -0.001f, 0, 0.001f };
+				// Apart y limits, as the curve's y drives the skies' scrolling.
+				c.MinCurvingFactor = new Vector3(-0.001f, -0.001f, -0.001f);
+				c.MaxCurvingFactor = new Vector3(0.001f, 0.001f, 0.001f);
+			});
 
 			Add<DecorationGenerator>(Obj("Decorations"), d =>
 			{
@@ -348,7 +357,7 @@ namespace Play
 			for (int i = 0; i < 2; i++)
 				Mesh(Obj("Building" + (i + 1), buildings), CurvedMaterial("Concrete"));
 			Add<ChangeMaterial>(buildings, c => c.M = CurvedMaterial("Night Windows"));
-			GameObject spinner = Obj("Spinner", position: new Vector3(0, 10, 200));
+			GameObject spinner = Obj("Spinner", position: new Vector3(0, 10, 220));
 			Add<Rigidbody>(spinner);
 			Add<Test>(spinner);
 

@@ -31,6 +31,9 @@ public class Main : MonoBehaviour
 	private int CurrentCollectedCoins;
 	private List<Follower> MagnetizedFollowers = new List<Follower>();
 
+	/// <summary>
+	/// Local to the protagonist's parent, which may move it between lanes.
+	/// </summary>
 	private Vector3 StartPosition;
 	private Quaternion StartRotation;
 	private RigidbodyConstraints StartConstraints;
@@ -55,7 +58,7 @@ public class Main : MonoBehaviour
 
 		if (Protagonist)
 		{
-			StartPosition = Protagonist.transform.position;
+			StartPosition = Protagonist.transform.localPosition;
 			StartRotation = Protagonist.transform.rotation;
 			Rigidbody RB = Protagonist.GetComponent<Rigidbody>();
 			if (RB)
@@ -227,7 +230,7 @@ public class Main : MonoBehaviour
 		int Score = 0;
 		if (Protagonist)
 		{
-			Score = Mathf.Max(0, Mathf.FloorToInt(Protagonist.transform.position.z - StartPosition.z));
+			Score = Mathf.Max(0, Mathf.FloorToInt(Protagonist.transform.localPosition.z - StartPosition.z));
 		}
 		ScreenShotManager.score = Mathf.Min(Score, 999999).ToString("D6");
 
@@ -280,7 +283,7 @@ public class Main : MonoBehaviour
 				DD.Reset();
 			}
 
-			Protagonist.transform.position = StartPosition;
+			Protagonist.transform.localPosition = StartPosition;
 			Protagonist.transform.rotation = StartRotation;
 			Rigidbody RB = Protagonist.GetComponent<Rigidbody>();
 			if (RB)

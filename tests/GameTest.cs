@@ -57,15 +57,25 @@ public abstract class GameTest : IDisposable
 	protected static void ToMainMenu()
 	{
 		Host.Start();
-		Run("frames 120", "click LanguageSelection SelectLanguage", "click SceneHandler LoadScene MainMenu", "frames 3");
-		Assert.Equal("MainMenu", UnityEngine.SceneManagement.SceneManager.ActiveScene);
+		Run("frames 120", "click LanguageSelection SelectLanguage", "click SceneHandler LoadScene MainMenu");
+		FramesUntil("MainMenu");
 	}
 
-	/// <summary>From the garage into a race, a few frames in.</summary>
+	/// <summary>Runs frames until the scene has loaded, then one more so that its scripts have started.</summary>
+	static void FramesUntil(string scene)
+	{
+		for (int i = 0; i < 60 && UnityEngine.SceneManagement.SceneManager.ActiveScene != scene; i++)
+			Run("frames 1");
+		Assert.Equal(scene, UnityEngine.SceneManagement.SceneManager.ActiveScene);
+		Run("frames 1");
+	}
+
+	/// <summary>From the garage into a race, three frames in.</summary>
 	protected static void ToGame()
 	{
 		ToMainMenu();
-		Run("click SceneHandler LoadScene Game", "frames 3");
-		Assert.Equal("Game", UnityEngine.SceneManagement.SceneManager.ActiveScene);
+		Run("click SceneHandler LoadScene Game");
+		FramesUntil("Game");
+		Run("frames 2");
 	}
 }

@@ -189,7 +189,7 @@ namespace UnityEngine
 			{
 				for (Type t = c.GetType(); t != typeof(Component); t = t.BaseType)
 					foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-						if (!(c is MonoBehaviour) || t == typeof(Behaviour) || (f.IsPublic && !f.IsNotSerialized) || f.IsDefined(typeof(SerializeField)))
+						if (!(c is MonoBehaviour) || t == typeof(Behaviour) || (f.IsPublic && !f.IsDefined(typeof(NonSerializedAttribute))) || f.IsDefined(typeof(SerializeField)))
 							f.SetValue(n, CopyValue(f.GetValue(c), map));
 				n.OnCloned();
 			}

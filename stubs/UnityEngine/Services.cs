@@ -95,7 +95,7 @@ namespace UnityEngine
 					info =>
 					{
 						if (info.Kind != JsonTypeInfoKind.Object) return;
-						foreach (var p in info.Properties.Where(p => !(p.AttributeProvider is FieldInfo f) || f.IsNotSerialized).ToList())
+						foreach (var p in info.Properties.Where(p => !(p.AttributeProvider is FieldInfo f) || f.IsDefined(typeof(NonSerializedAttribute))).ToList())
 							info.Properties.Remove(p);
 					}
 				}
