@@ -1,6 +1,5 @@
 // Stand-in for TextureScale, the texture resizing helper the game carries (global namespace):
 // resizes a texture in place by bilinear sampling of its pixels.
-using System;
 using UnityEngine;
 
 public static class TextureScale
@@ -11,11 +10,6 @@ public static class TextureScale
 	/// </summary>
 	public static void Bilinear(Texture2D tex, int newWidth, int newHeight)
 	{
-		if (newWidth <= 0 || newHeight <= 0)
-		{
-			throw new ArgumentOutOfRangeException("newWidth", "The new size must be positive: " + newWidth + "x" + newHeight);
-		}
-
 		int oldWidth = tex.width;
 		int oldHeight = tex.height;
 		Color[] oldPixels = tex.GetPixels();

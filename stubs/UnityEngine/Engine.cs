@@ -61,7 +61,6 @@ namespace UnityEngine
 		{
 			IsInFrame = true;
 			Input.BeginFrame();
-			Time.unscaledDeltaTime = duration;
 			Time.deltaTime = duration * Time.timeScale;
 			Time.time += Time.deltaTime;
 			Time.frameCount++;
@@ -289,14 +288,13 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float deltaTime { get; internal set; }
-		public static float unscaledDeltaTime { get; internal set; }
 		public static float time { get; internal set; }
 		public static int frameCount { get; internal set; }
 		public static float timeScale { get; set; } = 1;
 		public static float fixedDeltaTime { get; set; } = 0.02f;
 	}
 
-	public enum KeyCode { None, LeftArrow, RightArrow, UpArrow, DownArrow, Space, Escape, Return }
+	public enum KeyCode { None, LeftArrow, RightArrow, UpArrow, DownArrow }
 
 	public static class Input
 	{
@@ -335,9 +333,9 @@ namespace UnityEngine
 		public static void LogException(Exception e) => Console.WriteLine("Exception: " + e);
 	}
 
-	public enum RuntimePlatform { WindowsEditor, Android }
+	public enum RuntimePlatform { Android }
 
-	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+	public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 
 	public static class Application
 	{

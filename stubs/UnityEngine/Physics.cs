@@ -64,13 +64,11 @@ namespace UnityEngine
 	{
 		public bool isTrigger;
 		public bool enabled = true;
-		public Rigidbody attachedRigidbody => gameObject.GetComponent<Rigidbody>();
 	}
 
 	public class BoxCollider : Collider
 	{
 		public Vector3 size = Vector3.one;
-		public Vector3 center;
 	}
 
 	public class CapsuleCollider : Collider { }

@@ -44,7 +44,6 @@ namespace UnityEngine
 		public void SetFloat(string property, float value) => Floats[property] = value;
 		public float GetFloat(string property) => Floats.TryGetValue(property, out var f) ? f : 0;
 		public void SetColor(string property, Color value) => Colors[property] = value;
-		public Color GetColor(string property) => Colors.TryGetValue(property, out var c) ? c : Color.white;
 	}
 
 	public class Renderer : Component
@@ -103,7 +102,6 @@ namespace UnityEngine
 	public class MeshFilter : Component
 	{
 		public Mesh sharedMesh;
-		public Mesh mesh { get => sharedMesh; set => sharedMesh = value; }
 	}
 
 	public class Font : Object

@@ -88,6 +88,7 @@ namespace UnityEngine
 		static readonly JsonSerializerOptions Options = new JsonSerializerOptions
 		{
 			IncludeFields = true,
+			Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping,
 			TypeInfoResolver = new DefaultJsonTypeInfoResolver
 			{
 				Modifiers =
