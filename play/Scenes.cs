@@ -189,13 +189,12 @@ namespace Play
 			GameObject scrollbar = Obj("CreditsScrollbar");
 			Add<Scrollbar>(scrollbar);
 			Add<AutoScroll>(Obj("Credits"), c => c.ScrollBarGameObject = scrollbar);
-			Add<Text>(Obj("CarNameShadow"));
-			Add<CopyTextBehaviour>(Find("CarNameShadow"), c => c.Source = carName);
+			GameObject shadow = Obj("CarNameShadow");
+			Add<Text>(shadow);
+			Add<CopyTextBehaviour>(shadow, c => c.Source = carName);
 			Add<FPSManager>(Obj("FPS"));
 			Add<SceneHandler>(Obj("SceneHandler"), c => { c.IsAutoLoadingEnabled = false; c.SceneName = "Game"; });
 		}
-
-		static GameObject Find(string name) => Engine.Objects.Last(go => go.name == name);
 
 		static void Facebook()
 		{
@@ -222,7 +221,8 @@ namespace Play
 			Add<ContinueProgressBarHandler>(Obj("ContinueProgressBar", continueScreen));
 			GameObject recapScreen = Obj("RecapScreen", active: false);
 			Label("RecapTitle", recapScreen, "ID_Recap");
-			Add<AudioLowPassFilter>(Obj("Main"));
+			GameObject main = Obj("Main");
+			Add<AudioLowPassFilter>(main);
 
 			// The lane controller moves a holder sideways; the car inside it drives along z. The race
 			// starts away from the origin, where collected items are parked out of reach.
@@ -271,8 +271,9 @@ namespace Play
 			Add<BoxCollider>(voices, b => b.isTrigger = true);
 			Add<AudioSource>(voices);
 			Add<VoiceHandler>(voices, v => { v.VoiceGameObject = voices; v.Voices = new[] { Clip("Voice 1"), Clip("Voice 2") }; });
-			Add<CameraAdjustor>(Obj("MainCamera", car, "MainCamera", position: new Vector3(0, 3, -6)), c => { c.MainConfigurationData = Config; c.Protagonist = car; });
-			Add<Camera>(Find("MainCamera"));
+			GameObject camera = Obj("MainCamera", car, "MainCamera", position: new Vector3(0, 3, -6));
+			Add<CameraAdjustor>(camera, c => { c.MainConfigurationData = Config; c.Protagonist = car; });
+			Add<Camera>(camera);
 
 			GameObject road = Obj("Road");
 			Add<ChildrenCounter>(road);
@@ -311,8 +312,9 @@ namespace Play
 			}
 			foreach (string name in new[] { "Coin Collection 1", "Coin Collection 2" })
 			{
-				Animated(Obj(name), "CoinCollection_Idle");
-				Add<AudioSource>(Find(name));
+				GameObject effect = Obj(name);
+				Animated(effect, "CoinCollection_Idle");
+				Add<AudioSource>(effect);
 			}
 
 			GameObject trampoline = Obj("Trampoline", position: new Vector3(-2, 0, 100));
@@ -361,7 +363,7 @@ namespace Play
 			Add<Rigidbody>(spinner);
 			Add<Test>(spinner);
 
-			Add<Main>(Find("Main"), c =>
+			Add<Main>(main, c =>
 			{
 				c.Protagonist = car;
 				c.ContinueScreen = continueScreen;
@@ -373,7 +375,7 @@ namespace Play
 			});
 			Facebook();
 			Add<SceneHandler>(Obj("SceneHandler"), c => { c.IsAutoLoadingEnabled = false; c.SceneName = "MainMenu"; });
-			Engine.Collide(car, Find("Road1"));
+			Engine.Collide(car, Host.Find("Road1"));
 		}
 	}
 }
