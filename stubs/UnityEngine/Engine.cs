@@ -76,20 +76,14 @@ namespace UnityEngine
 			for (FixedTimeLeft += frameDelta; FixedTimeLeft >= Time.fixedDeltaTime && Time.fixedDeltaTime > 0; FixedTimeLeft -= Time.fixedDeltaTime)
 			{
 				Time.deltaTime = Time.fixedDeltaTime;
-				foreach (var b in running)
-					if (IsRunning(b))
-						Send(b, "FixedUpdate");
+				SendEach(running, "FixedUpdate");
 				foreach (var rb in Object.FindObjectsOfType<Rigidbody>())
 					rb.Step(Time.fixedDeltaTime);
 			}
 			Time.deltaTime = frameDelta;
-			foreach (var b in running)
-				if (IsRunning(b))
-					Send(b, "Update");
+			SendEach(running, "Update");
 			RunCoroutines(false);
-			foreach (var b in running)
-				if (IsRunning(b))
-					Send(b, "OnGUI");
+			SendEach(running, "OnGUI");
 			RunCoroutines(true);
 			foreach (var load in Loads.ToList())
 				load.Advance();
@@ -107,6 +101,14 @@ namespace UnityEngine
 			GameObject.Live.ToList().Where(go => go.activeInHierarchy).SelectMany(go => go.Components.OfType<MonoBehaviour>()).ToList();
 
 		static bool IsRunning(MonoBehaviour b) => b && b.enabled && b.gameObject.activeInHierarchy;
+
+		/// <summary>Sends the message to each behaviour that is still running when its turn comes.</summary>
+		static void SendEach(List<MonoBehaviour> behaviours, string message)
+		{
+			foreach (var b in behaviours)
+				if (IsRunning(b))
+					Send(b, message);
+		}
 
 		public static void Trigger(GameObject target, GameObject other) => SendAll(target, "OnTriggerEnter", ColliderOf(other));
 
