@@ -83,19 +83,20 @@ public class DynamicCurvedWorkEffect : MonoBehaviour {
                     // Linear blend: halfway through a 4-second transition, the factor is the start
                     // value plus half the change.
                     CurrentCurvingFactor = StartCurvingFactor + CurvingFactorDisplacement * CurrentDuration / DesiredDuration;
-                    SetCurving(CurrentCurvingFactor);
                     if (CurrentDuration >= DesiredDuration) {
                         // Snaps to the exact target, because the last frame's time step may
                         // overshoot the duration.
                         CurrentCurvingFactor = DesiredCurvingFactor;
                         CurrentState = State.Idle_Entry;
                     }
+                    SetCurving(CurrentCurvingFactor);
 
                     Vector2 UpdatedBackgroundSpeed = Vector2.one;
                     UpdatedBackgroundSpeed.x = DesiredBackgroundSpeed.x * CurrentCurvingFactor.x / (MaxCurvingFactor.x - MinCurvingFactor.x);
-                    // The divisor is zero when the y limits are equal, as they are by default,
-                    // which gives NaN or infinity.
-                    UpdatedBackgroundSpeed.y = DesiredBackgroundSpeed.y * CurrentCurvingFactor.y / (MaxCurvingFactor.y - MinCurvingFactor.y);
+                    // Equal y limits, as by default, leave no range to scale by, so the skies keep
+                    // still.
+                    float CurvingRangeY = MaxCurvingFactor.y - MinCurvingFactor.y;
+                    UpdatedBackgroundSpeed.y = CurvingRangeY != 0 ? DesiredBackgroundSpeed.y * CurrentCurvingFactor.y / CurvingRangeY : 0;
                     SetBackgroundSpeed(UpdatedBackgroundSpeed);
                 }
                 break;

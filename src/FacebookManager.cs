@@ -182,6 +182,7 @@ public class FacebookManager : MonoBehaviour
 		tex.ReadPixels(new Rect(0, 0, width, height), 0, 0);
 		tex.Apply();
 		byte[] bytes = tex.EncodeToPNG();
+		Destroy(tex);
 		// Replaced on every capture; only the latest screenshot is ever posted.
 		wwwFormScreenShot = new WWWForm();
 		string strName = "pic_" + Time.time + ".png";
@@ -234,6 +235,13 @@ public class FacebookManager : MonoBehaviour
 		Debug.Log ("result post id :");
 
 		Debug.Log (result.RawResult);
+
+		// A failed upload has no id: the loading indicator is hidden and nothing is shared.
+		if (result.Error != null)
+		{
+			fbLoading.SetActive(false);
+			return;
+		}
 
 		JSONObject json = new JSONObject (result.RawResult);
 

@@ -489,6 +489,11 @@ public class ItemSelectionManager : MonoBehaviour
                 }
             }
         }
+        // Children are handled recursively, so nested parts such as wheels are flattened too.
+        for (int n = 0 ; n < GO.transform.childCount ; n++)
+        {
+            ResetCurving(GO.transform.GetChild(n).gameObject);
+        }
     }
 
 	// Function that returns the index of the current selected car
@@ -514,12 +519,6 @@ public class ItemSelectionManager : MonoBehaviour
 
 			// Reset curved world parameters of the item and its children
 			ResetCurving(InstantiatedPrefab);
-			// Only direct children are passed to ResetCurving. Deeper descendants keep their
-			// curvature values.
-			for (int n = 0 ; n < InstantiatedPrefab.transform.childCount ; n++)
-			{
-				ResetCurving(InstantiatedPrefab.transform.GetChild(n).gameObject);
-			}
 			
 
 			// Add to car list

@@ -28,6 +28,7 @@ public class LaneController : MonoBehaviour
 	public int CurrentLaneIndex = 2;
 
 	private Vector3 InitialPosition = new Vector3();
+	private int InitialLaneIndex;
 	private float DesiredTapIgnoreDuration = 0.2f;
 
 	public System.Action<int> OnMoveLeft;
@@ -38,6 +39,7 @@ public class LaneController : MonoBehaviour
 		SM = GetComponent<SwipeManager>();
 		SM.onSwipe += HandleSwipe;
 		InitialPosition = transform.position;
+		InitialLaneIndex = CurrentLaneIndex;
 
 		// Get lanes count and lane width configuration parameters from the main configuration game object
 		{
@@ -222,6 +224,7 @@ public class LaneController : MonoBehaviour
 	// Reset to initial state, so that level can be re-played without having to restart the game
 	public void Reset()
 	{
+		CurrentLaneIndex = InitialLaneIndex;
 		if(A)
 		{
 			A.SetBool("IsMovingRight", false);

@@ -221,9 +221,9 @@ public class LocalizationManager
 			return;
 		}
 
-		// Four characters is the shortest text that can hold a placeholder, "$" plus a one-letter
-		// name plus "$" plus one more character.
-		if(Text.Length < 4)
+		// Three characters is the shortest text that can hold a placeholder, "$" plus a one-letter
+		// name plus "$".
+		if(Text.Length < 3)
 		{
 			Debug.LogWarning("The text is too small to have variables for subtitution");
 			return;

@@ -116,8 +116,9 @@ public class SceneHandler : MonoBehaviour {
 			case State.Load_Enter:
 				AO = SceneManager.LoadSceneAsync(SceneName);
 				// Keeps the loaded scene inactive so the current scene stays visible while the
-				// fade-out plays.
-				AO.allowSceneActivation = false;
+				// fade-out plays. A scene not in the build gives no operation, which Load_Do reports.
+				if(AO != null)
+					AO.allowSceneActivation = false;
 				CurrentState = State.Load_Do;
 				break;
 				

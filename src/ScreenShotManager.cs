@@ -192,18 +192,21 @@ public class ScreenShotManager{
 					screenTexture.SetPixel(x+ scoreStartPositionX,y+scoreStartPositionY,scorePixel);
 				}
 			}
+			Object.Destroy (scoreAllTexture);
 		}
 			
 		// SetPixel changes are not in the texture data until Apply.
 		screenTexture.Apply ();
 		byte[] dataToSave = screenTexture.EncodeToPNG();
 		File.WriteAllBytes (imgPath, dataToSave);
+		Object.Destroy (logoTexture);
+		Object.Destroy (screenTexture);
 		isTakeScreenShotProcessing = false;
 	}
 
 	public static void ShareImage(string ImagePath, string Message)
 	{
-		AppMessageManager.Send("Subject", Message, ImagePath, "jpeg");
+		AppMessageManager.Send("Subject", Message, ImagePath, "png");
 	}
 
 

@@ -26,7 +26,9 @@ public class TrailEffectEnabler : MonoBehaviour
 		if (TR) 
 			DesiredDelay = TR.time;
 		
-		Disable ();
+		// Hides the flame without cancelling an Enable that another script's Start made first.
+		if (TR) 
+			TR.material = InvisibleFlame;
 	}
 	//-------------------------------
 	void Update ()
@@ -57,6 +59,7 @@ public class TrailEffectEnabler : MonoBehaviour
 	//-------------------------------
 	public void Disable()
 	{
+		ShouldEnable = false;
 		if (TR) 
 			TR.material = InvisibleFlame;
 	}

@@ -33,6 +33,20 @@ public class FacebookTests : GameTest
 		Assert.Matches(@"FB\.FeedShare link: \S+ picture: https://graph\.facebook\.com/stand-in/photos/\d+\.png", Output.ToString());
 		Assert.Contains("Success on share", Output.ToString());
 		Assert.False(Shown("FacebookLoading"));
+
+		// A failed upload hides the loading indicator and shares nothing.
+		Find("FacebookLoading").SetActive(true);
+		FacebookManager.Instance.shareScreenShot(new FailedUpload());
+		Assert.False(Shown("FacebookLoading"));
+		Assert.Single(System.Text.RegularExpressions.Regex.Matches(Output.ToString(), "FB.FeedShare"));
+	}
+
+	/// <summary>What the Graph API answers when an upload fails.</summary>
+	sealed class FailedUpload : IResult
+	{
+		public string Error => "(#324) Requires upload file";
+		public string RawResult => "{\"error\": \"(#324) Requires upload file\"}";
+		public bool Cancelled => false;
 	}
 
 	[Fact]

@@ -198,7 +198,7 @@ public class RaceTests : GameTest
 		Assert.Equal(700, BinaryPrimitives.ReadInt32BigEndian(png.AsSpan(20)));
 
 		Run("click Main ShareScreenShot");
-		Assert.Contains("intent started: action ACTION_SEND, type image/jpeg, extras [EXTRA_TEXT=Look at my score!; EXTRA_SUBJECT=Subject; EXTRA_STREAM=android.net.Uri(file://" + path + ")]", Output.ToString());
+		Assert.Contains("intent started: action ACTION_SEND, type image/png, extras [EXTRA_TEXT=Look at my score!; EXTRA_SUBJECT=Subject; EXTRA_STREAM=android.net.Uri(file://" + path + ")]", Output.ToString());
 	}
 
 	[Fact]
@@ -228,12 +228,15 @@ public class RaceTests : GameTest
 	}
 
 	[Fact]
-	public void AReplayAfterALaneChangeKeepsTheCarWithinTheEdgeLanes()
+	public void AReplayAfterALaneChangeStartsInTheFirstLaneAndKeepsTheCarWithinTheEdgeLanes()
 	{
 		ToGame();
+		float x0 = X("Lanes");
 		Run("key LeftArrow");
 		CrashAndRecap("Car1");
-		Run("click Main Replay", "key RightArrow", "key RightArrow", "key RightArrow");
+		Run("click Main Replay", "frames 1");
+		Assert.Equal(x0, X("Lanes"));
+		Run("key RightArrow", "key RightArrow", "key RightArrow");
 		Assert.Equal(2 * LaneWidth, X("Protagonist"));
 	}
 }

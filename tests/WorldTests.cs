@@ -34,9 +34,13 @@ public class WorldTests : GameTest
 		Run("trigger GroundPusher Road1");
 		Assert.Equal(ceiling.IsCeilingVisible, cover.activeSelf);
 		Assert.Same(ceiling.CeilingModels[ceiling.CeilingModelIndex].sharedMesh, cover.GetComponent<MeshFilter>().sharedMesh);
-		// The last blended frame may pass the target by up to a frame's share of the change.
-		Assert.Contains(world.Curves, c => Mathf.Abs(c - Curve) < 2e-5f);
+		Assert.Contains(Curve, world.Curves);
 		Assert.True(scrolled && float.IsFinite(SkyOffset.x), "sky offset " + SkyOffset);
+
+		// Equal y limits, as by default, keep the skies still.
+		world.MinCurvingFactor.y = world.MaxCurvingFactor.y = 0;
+		Run("frames 2400");
+		Assert.All(world.Backgrounds, sky => Assert.Equal(0, sky.GetComponent<ParallaxEffect>().Speed.x));
 	}
 
 	[Fact]
@@ -94,6 +98,10 @@ public class WorldTests : GameTest
 		Assert.InRange(frames, star.MinDesiredDelayDuration * 60, star.MaxDesiredDelayDuration * 60 + 2);
 
 		Run("collide Protagonist Car2");
+		Assert.Equal("No Flame", trail.sharedMaterial.name);
+
+		// A crash before the flame is due keeps it hidden.
+		Run("click Main Replay", "collide Protagonist Car3", "frames " + trail.time * 120);
 		Assert.Equal("No Flame", trail.sharedMaterial.name);
 	}
 
