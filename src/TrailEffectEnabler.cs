@@ -24,11 +24,11 @@ public class TrailEffectEnabler : MonoBehaviour
 	{
 		TR = GetComponent <TrailRenderer>();
 		if (TR) 
+		{
 			DesiredDelay = TR.time;
-		
-		// Hides the flame without cancelling an Enable that another script's Start made first.
-		if (TR) 
+			// Hides the flame without cancelling an Enable that another script's Start made first.
 			TR.material = InvisibleFlame;
+		}
 	}
 	//-------------------------------
 	void Update ()
