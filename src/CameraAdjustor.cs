@@ -70,7 +70,7 @@ public class CameraAdjustor : MonoBehaviour
 			// Speed 50 gives 0, so MaxY. Speed 100 gives 1, so MinY. Speed 0 gives -1, which Abs
 			// also maps to MinY. This is not clamped: when NormalFactor is below 0.5, top speed
 			// goes past MinY. NormalSpeed and MaxSpeed must differ from MinSpeed.
-			float ActualFactor = (Factor - NormalFactor) * 1.0f / NormalFactor;
+			float ActualFactor = (Factor - NormalFactor) / NormalFactor;
 
 			float NewY = MaxY - Mathf.Abs (ActualFactor) * (MaxY - MinY);
 			Vector3 CameraPosition = transform.position;

@@ -21,7 +21,7 @@ public class CollectableGroupHandler : MonoBehaviour {
             // Each placeholder child is swapped for a prefab instance in the same place under the
             // same parent.
             foreach (GameObject GO in GOs) {
-                GameObject CollectableGO = Instantiate(Collectable, GO.transform.position, GO.transform.rotation) as GameObject;
+                GameObject CollectableGO = Instantiate(Collectable, GO.transform.position, GO.transform.rotation);
                 CollectableGO.transform.parent = GO.transform.parent;
                 GameObject.DestroyImmediate(GO);
             }

@@ -78,7 +78,7 @@ public class DeathDetection : MonoBehaviour {
                     Vector3 Position = AveragePosition;
                     // The blast centre moves one unit left or right at random, so cars tumble to
                     // either side.
-                    Position.x += ((Random.Range(-1.0f, 1.0f) > 0) ? 1.0f : -1.0f) * 1.0f;
+                    Position.x += ((Random.Range(-1.0f, 1.0f) > 0) ? 1.0f : -1.0f);
                     float Radius = 4.0f;
                     float Z = 5.0f;
                     C.rigidbody.AddExplosionForce(Force, Position, Radius, Z);

@@ -27,7 +27,7 @@ public class DecorationGenerator : MonoBehaviour {
             // The z offset is added to the running distance, so MinPosition.z and MaxPosition.z
             // move items within their slot.
             Vector3 Position = new Vector3(Random.Range(MinPosition.x, MaxPosition.x), Random.Range(MinPosition.y, MaxPosition.y), Random.Range(MinPosition.z, MaxPosition.z) + CurrentZ);
-            GameObject GO = Instantiate(Prefabs[Index], Position, Prefabs[Index].transform.rotation) as GameObject;
+            GameObject GO = Instantiate(Prefabs[Index], Position, Prefabs[Index].transform.rotation);
             if (GO) {
                 Rigidbody RB = GO.GetComponent<Rigidbody>();
                 if (RB) {

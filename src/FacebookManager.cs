@@ -262,7 +262,7 @@ public class FacebookManager : MonoBehaviour
 		string source = json.GetField ("source").str;
 
 		// Unescapes JSON-escaped slashes so the URL can be parsed by Uri.
-		source = source.Replace ("\\/", "/").ToString();
+		source = source.Replace ("\\/", "/");
 
 		Debug.Log ("----------URL :" + source);
 

@@ -215,7 +215,7 @@ public class ItemSelectionManager : MonoBehaviour
 			Debug.LogError("Main configuration asset is not assigned");
 
 		// Show current selected item
-		GameObject currentSelectedItem = Items[CurrentSelectedItemIndex].gameObject;
+		GameObject currentSelectedItem = Items[CurrentSelectedItemIndex];
 		if (currentSelectedItem)
 		{
 			AdjustColor(currentSelectedItem, isLocked);
@@ -363,8 +363,7 @@ public class ItemSelectionManager : MonoBehaviour
 	{
 		for (int i = 0; i < Items.Count; i++)
 		{
-			GameObject	damageStage = Items[i].gameObject;
-			damageStage.SetActive(false);
+			Items[i].SetActive(false);
 		}
 	}
 
@@ -505,7 +504,7 @@ public class ItemSelectionManager : MonoBehaviour
 	// Method that instantiate a car from prefabs and then pull it out from the scene in order to be used as a showabble item in the car selection list
 	GameObject InstantiateItem(GameObject Prefab)
 	{
-		GameObject	InstantiatedPrefab = Instantiate(Prefab, Vector3.zero, Quaternion.identity) as GameObject;
+		GameObject	InstantiatedPrefab = Instantiate(Prefab, Vector3.zero, Quaternion.identity);
 
 		if (InstantiatedPrefab)
 		{

@@ -101,7 +101,7 @@ public class ScreenShotManager{
 		Texture2D[] numbersTexture = numbersTextureRef;
 		
 		Texture2D screenTexture = new Texture2D (Screen.width, Screen.height,TextureFormat.ARGB32, true);
-		screenTexture.ReadPixels (new Rect (0f, 0f, (float)Screen.width, (float)Screen.height), 0, 0);
+		screenTexture.ReadPixels (new Rect (0f, 0f, Screen.width, Screen.height), 0, 0);
 		
 
 		int[] maxScreenShotSize = ScreenShotManager.calculateDimensions (screenTexture.width, screenTexture.height,maxScreenShotSizeWidth,maxScreenShotSizeHeight);
