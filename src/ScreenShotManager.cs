@@ -90,15 +90,13 @@ public class ScreenShotManager{
 		};
 	}
 
-	public static IEnumerator TakeScreenShot(string imgPath, Texture2D logoTextureRef, Texture2D[] numbersTextureRef){
+	public static IEnumerator TakeScreenShot(string imgPath, Texture2D logoTextureRef, Texture2D[] numbersTexture){
 
 		// ReadPixels reads the back buffer, which is only complete once the frame has rendered.
 		yield return new WaitForEndOfFrame();
 		Texture2D logoTexture = new Texture2D (logoTextureRef.width,logoTextureRef.height,TextureFormat.ARGB32,true);
 		// Works on a copy so resizing does not change the caller's logo asset.
 		logoTexture.SetPixels (logoTextureRef.GetPixels());
-		
-		Texture2D[] numbersTexture = numbersTextureRef;
 		
 		Texture2D screenTexture = new Texture2D (Screen.width, Screen.height,TextureFormat.ARGB32, true);
 		screenTexture.ReadPixels (new Rect (0f, 0f, Screen.width, Screen.height), 0, 0);

@@ -139,11 +139,8 @@ public class SpeedController : MonoBehaviour
 			// If we are in idle state.
 			case State.Idle:
 			{
-				// Copy value from control enabled, until we finished our local checking.
-				bool LocalIsControlEnabled = IsControlEnabled;
-
-				// If local control still enabled, and the blocking flag is set to false, allow changing speed.
-				if (LocalIsControlEnabled && !LocalIsOnGround)
+				// If control is enabled, and the blocking flag is set to false, allow changing speed.
+				if (IsControlEnabled && !LocalIsOnGround)
 				{
 					if (Input.GetKeyDown(KeyCode.UpArrow) || IsSwipingUp)
 					{
@@ -285,11 +282,8 @@ public class SpeedController : MonoBehaviour
 			break;
 		}
 
-		// Copy value from control enabled, until we finished our local checking.
-		bool LocalIsControlEnabled2 = IsControlEnabled;
-
-		// If control is still enabled, we can update speed increment percentage duration.
-		if (LocalIsControlEnabled2)
+		// If control is enabled, we can update speed increment percentage duration.
+		if (IsControlEnabled)
 		{
 			// Increment the duration.
 			CurrentSpeedIncrementPercentageDuration += Time.deltaTime;
