@@ -6,14 +6,14 @@ using UnityEngine;
 /// </summary>
 public class CollectableGroupHandler : MonoBehaviour {
 
-    Vector3[] Collectables;
+    Vector3[] InitialPositions;
     public GameObject Collectable;
 
     void Start() {
-        Collectables = new Vector3[transform.childCount];
+        InitialPositions = new Vector3[transform.childCount];
         GameObject[] GOs = new GameObject[transform.childCount];
         for (int i = 0; i < transform.childCount; i++) {
-            Collectables[i] = transform.GetChild(i).localPosition;
+            InitialPositions[i] = transform.GetChild(i).localPosition;
             GOs[i] = transform.GetChild(i).gameObject;
         }
 
@@ -33,9 +33,9 @@ public class CollectableGroupHandler : MonoBehaviour {
     /// Start.
     /// </summary>
     public void Reset() {
-        if (Collectables != null) {
+        if (InitialPositions != null) {
             for (int i = 0; i < transform.childCount; i++) {
-                transform.GetChild(i).localPosition = Collectables[i];
+                transform.GetChild(i).localPosition = InitialPositions[i];
             }
         }
     }

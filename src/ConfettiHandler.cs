@@ -19,11 +19,11 @@ public class ConfettiHandler : MonoBehaviour {
     }
 
     public void Enable() {
-        string InnateName = string.Empty;
+        string SelectedVehicleName = string.Empty;
         if (MainConfigurationData) {
             if (MainConfigurationData.VehiclesConfigurationData) {
                 if (ISM) {
-                    InnateName = MainConfigurationData.VehiclesConfigurationData.Name[ISM.GetCurrentSelectedItemIndex()];
+                    SelectedVehicleName = MainConfigurationData.VehiclesConfigurationData.Name[ISM.GetCurrentSelectedItemIndex()];
                 }
             } else {
                 Debug.LogError("Vehicles configuration asset is not assigned");
@@ -36,7 +36,7 @@ public class ConfettiHandler : MonoBehaviour {
         int Index = -1;
         if (VehicleName != null) {
             for (int i = 0; i < VehicleName.Length; i++) {
-                if (VehicleName[i] == InnateName) {
+                if (VehicleName[i] == SelectedVehicleName) {
                     Index = i;
                     break;
                 }

@@ -49,16 +49,16 @@ public class DeathDetection : MonoBehaviour {
                 Vector3 AveragePosition = CollisionPosition / C.contacts.Length;
 
                 SideHitProhibited SHP = C.collider.gameObject.GetComponent<SideHitProhibited>();
-                bool AreContained = false;
+                bool IsBeside = false;
                 if (BC) {
                     // Half the width of the protagonist's solid box. A car whose centre is outside
                     // this band is beside the protagonist.
-                    float ZExtent = BC.size.x * BC.gameObject.transform.localScale.x / 2;
-                    AreContained = ((transform.position.x + ZExtent < C.transform.position.x) || (transform.position.x - ZExtent > C.transform.position.x));
+                    float HalfWidth = BC.size.x * BC.gameObject.transform.localScale.x / 2;
+                    IsBeside = ((transform.position.x + HalfWidth < C.transform.position.x) || (transform.position.x - HalfWidth > C.transform.position.x));
                 }
                 // A hit counts as a crash when it is not from the side, or when the obstacle has
                 // SideHitProhibited.
-                if (!AreContained || SHP != null) {
+                if (!IsBeside || SHP != null) {
                     bool IsInvincible = false;
                     if (M) {
                         IsInvincible = M.IsProtagonistInvincible;
@@ -80,11 +80,11 @@ public class DeathDetection : MonoBehaviour {
                     // either side.
                     Position.x += ((Random.Range(-1.0f, 1.0f) > 0) ? 1.0f : -1.0f);
                     float Radius = 4.0f;
-                    float Z = 5.0f;
-                    C.rigidbody.AddExplosionForce(Force, Position, Radius, Z);
+                    float UpwardsModifier = 5.0f;
+                    C.rigidbody.AddExplosionForce(Force, Position, Radius, UpwardsModifier);
                     if (EnableExplosionOnProtagonist) {
                         if (RB) {
-                            RB.AddExplosionForce(Force, Position, Radius, Z);
+                            RB.AddExplosionForce(Force, Position, Radius, UpwardsModifier);
                         }
                     }
 

@@ -66,13 +66,13 @@ public class ItemSelectionManager : MonoBehaviour
 
 						if (Prefab)
 						{
-							GameObject	OBJ = InstantiateItem(Prefab);
+							GameObject	Item = InstantiateItem(Prefab);
 
 							// Failed prefabs are skipped. Items indices match the configuration
 							// arrays (Price, Name, Rank, TextID) only while every prefab
 							// instantiates.
-							if (OBJ)
-								Items.Add(OBJ);
+							if (Item)
+								Items.Add(Item);
 							else
 								Debug.LogError("Unable to create vehicle from model " + MainConfigurationData.VehiclesConfigurationData.Name[n]);
 						}

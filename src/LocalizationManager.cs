@@ -235,7 +235,7 @@ public class LocalizationManager
 			return;
 		}
 
-		string[] Variables_operational = new string[Variables.Length];
+		string[] Placeholders = new string[Variables.Length];
 
 		//Wrap each variable name in '$'
 		for(int i = 0; i < Variables.Length; i++)
@@ -244,24 +244,24 @@ public class LocalizationManager
 			// signs.
 			if(Variables[i] == string.Empty)
 			{
-				Variables_operational[i] = string.Empty;
+				Placeholders[i] = string.Empty;
 			}
 			else
 			{
-				Variables_operational[i] = '$' + Variables[i] + '$';
+				Placeholders[i] = '$' + Variables[i] + '$';
 			}
 		}
 
 		//Perform the subtitute
-		for(int i = 0; i < Variables_operational.Length; i++)
+		for(int i = 0; i < Placeholders.Length; i++)
 		{
-			if(Variables_operational[i] == string.Empty)
+			if(Placeholders[i] == string.Empty)
 			{
 				continue;
 			}
 			// Replacements run in order, so a value containing a later "$name$" is substituted
 			// again.
-			Text = Text.Replace(Variables_operational[i], Values[i]);
+			Text = Text.Replace(Placeholders[i], Values[i]);
 		}
 	}
 

@@ -145,9 +145,9 @@ public class SceneHandler : MonoBehaviour {
 				
 			case State.TransitionOut_Enter:
 				if(TransitionGameObject){
-					Animator Temp = TransitionGameObject.GetComponent<Animator>();
-					if(Temp){
-		                Temp.SetTrigger("Out");
+					Animator TransitionAnimator = TransitionGameObject.GetComponent<Animator>();
+					if(TransitionAnimator){
+		                TransitionAnimator.SetTrigger("Out");
 					}
 				}
 				CurrentState = State.TransitionOut_Do;

@@ -67,19 +67,19 @@ public class SpeedController : MonoBehaviour
 				GameStateManager.GD.ValidateCurrentSelectedCarIndex(MainConfigurationData.VehiclesConfigurationData.Count);
 
 				// Set speed configurations from vehicle configuration asset.
-				int LocalIndex = GameStateManager.GD.CurrentSelectedCarIndex;
+				int CarIndex = GameStateManager.GD.CurrentSelectedCarIndex;
 
 				// Per-vehicle values are arrays indexed by the selected car index, which is
 				// validated against Count just above, so each array needs at least Count entries.
 				// If either asset is missing, the inspector values stay in use.
-				NormalSpeed = MainConfigurationData.VehiclesConfigurationData.NormalSpeed[LocalIndex];
-				MaxSpeed = MainConfigurationData.VehiclesConfigurationData.MaxSpeed[LocalIndex];
-				MinSpeed = MainConfigurationData.VehiclesConfigurationData.MinSpeed[LocalIndex];
-				BoostSpeedIncrement = MainConfigurationData.VehiclesConfigurationData.BoostSpeedIncrement[LocalIndex];
-				BoostSpeedIncrementDuration = MainConfigurationData.VehiclesConfigurationData.BoostSpeedIncrementDuration[LocalIndex];
-				BreakSpeedDecrement = MainConfigurationData.VehiclesConfigurationData.BreakSpeedDecrement[LocalIndex];
-				BreakSpeedDecrementDuration = MainConfigurationData.VehiclesConfigurationData.BreakSpeedDecrementDuration[LocalIndex];
-				ReturnToNormalSpeed = MainConfigurationData.VehiclesConfigurationData.ReturnToNormalSpeed[LocalIndex];
+				NormalSpeed = MainConfigurationData.VehiclesConfigurationData.NormalSpeed[CarIndex];
+				MaxSpeed = MainConfigurationData.VehiclesConfigurationData.MaxSpeed[CarIndex];
+				MinSpeed = MainConfigurationData.VehiclesConfigurationData.MinSpeed[CarIndex];
+				BoostSpeedIncrement = MainConfigurationData.VehiclesConfigurationData.BoostSpeedIncrement[CarIndex];
+				BoostSpeedIncrementDuration = MainConfigurationData.VehiclesConfigurationData.BoostSpeedIncrementDuration[CarIndex];
+				BreakSpeedDecrement = MainConfigurationData.VehiclesConfigurationData.BreakSpeedDecrement[CarIndex];
+				BreakSpeedDecrementDuration = MainConfigurationData.VehiclesConfigurationData.BreakSpeedDecrementDuration[CarIndex];
+				ReturnToNormalSpeed = MainConfigurationData.VehiclesConfigurationData.ReturnToNormalSpeed[CarIndex];
 			}
 
 			// Otherwise, log an error messsage.
@@ -123,13 +123,13 @@ public class SpeedController : MonoBehaviour
 	void Update()
 	{
 		// Create new variable to indicate if speed control is blocked because we are not touching ground.
-		bool LocalIsOnGround = false;
+		bool IsSpeedControlBlocked = false;
 
 		// If we can't move while not touching ground and ground checker component is valid and we are not touching ground.
 		if (!CanProtagonistMoveWhileNotTouchingGround && GC && !GC.IsTouchingGround)
 		{
 			// Set the blocking flag to true.
-			LocalIsOnGround = true;
+			IsSpeedControlBlocked = true;
 		}
 
 		// Each state ramps speed and then clamps it. In Boost and Break the snap to the final
@@ -140,7 +140,7 @@ public class SpeedController : MonoBehaviour
 			case State.Idle:
 			{
 				// If control is enabled, and the blocking flag is set to false, allow changing speed.
-				if (IsControlEnabled && !LocalIsOnGround)
+				if (IsControlEnabled && !IsSpeedControlBlocked)
 				{
 					if (Input.GetKeyDown(KeyCode.UpArrow) || IsSwipingUp)
 					{
@@ -325,13 +325,13 @@ public class SpeedController : MonoBehaviour
 		if (RB)
 		{
 			// Copy velocity value from rigidbody to a local variable.
-			Vector3 LocalVelocity = RB.velocity;
+			Vector3 Velocity = RB.velocity;
 
 			// Apply current speed value to velocity.
-			LocalVelocity.z = CurrentSpeed;
+			Velocity.z = CurrentSpeed;
 
 			// Return the new velocity value to rigidbody component.
-			RB.velocity = LocalVelocity;
+			RB.velocity = Velocity;
 		}
 	}
 

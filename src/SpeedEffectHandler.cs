@@ -106,16 +106,16 @@ public class SpeedEffectHandler : MonoBehaviour
 		}
 
 		// Get another gameobject by its name.
-		GameObject temp = GameObject.Find("Main");
+		GameObject MainGO = GameObject.Find("Main");
 
 		// Get main script from other gameobject.
-		Main local = temp.GetComponent<Main>();
+		Main M = MainGO.GetComponent<Main>();
 
 		// If that other script is valid.
-		if (local)
+		if (M)
 		{
 			// Get its instantiated audio low pass filter component.
-			ALPF = local.GetComponent<AudioLowPassFilter>();
+			ALPF = M.GetComponent<AudioLowPassFilter>();
 		}
 	}
 	

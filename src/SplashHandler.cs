@@ -24,17 +24,17 @@ public class SplashHandler : MonoBehaviour
 				// If scene handler component is valid, based on the configuration, simply load splash scene name accordingly to show splash progress.
 				if (SH)
 				{
-					// Locally, we use developer splash scene name as default.
-					string LocalSplashSceneName = DeveloperSplashSceneName;
+					// We use developer splash scene name as default.
+					string SplashSceneName = DeveloperSplashSceneName;
 
 					// If the configuration is to show extra splash, we simply switch to extra splash scene name accordingly.
 					if (MainConfigurationData.ApplicationConfigurationData.IsShowingExtraSplashScreen)
 					{
-						LocalSplashSceneName = ExtraSplashSceneName;
+						SplashSceneName = ExtraSplashSceneName;
 					}
 
-					// Now load the local splash scene name for actual splash progress.
-					SH.LoadScene(LocalSplashSceneName);
+					// Now load the splash scene name for actual splash progress.
+					SH.LoadScene(SplashSceneName);
 				}
 
 				// Otherwise, log an error messsage.

@@ -8,14 +8,14 @@ public class Test : MonoBehaviour
 	void Start()
 	{
 		// If rigidbody component is valid.
-		Rigidbody local = GetComponent<Rigidbody>();
-		if (local)
+		Rigidbody RB = GetComponent<Rigidbody>();
+		if (RB)
 		{
 			// Set a new random vector 3.
-			Vector3 temp = new Vector3(Random.Range(-1.0f, 1.0f), Random.Range(-1.0f, 1.0f), Random.Range(-1.0f, 1.0f));
+			Vector3 Torque = new Vector3(Random.Range(-1.0f, 1.0f), Random.Range(-1.0f, 1.0f), Random.Range(-1.0f, 1.0f));
 
 			// Impulse it to torque.
-			local.AddTorque(temp, ForceMode.Impulse);
+			RB.AddTorque(Torque, ForceMode.Impulse);
 		}
 	}
 

@@ -30,7 +30,7 @@ public class Trampoline : MonoBehaviour
 		// Trigger colliders are ignored, so only solid bodies get launched.
 		if (!C.isTrigger) 
 		{
-			bool ShouldLetHimPass = false;
+			bool HasValidTag = false;
 			int IndexOfValidTag = -1;
 			if (ValidTags != null) 
 			{
@@ -38,13 +38,13 @@ public class Trampoline : MonoBehaviour
 				{
 					if (C.gameObject.tag == ValidTags [i]) 
 					{
-						ShouldLetHimPass = true;
+						HasValidTag = true;
 						IndexOfValidTag = i;
 						break;
 					}
 				}
 
-				if (ShouldLetHimPass) 
+				if (HasValidTag) 
 				{
 					Rigidbody RB = GetRigidbody (C.gameObject);
 					if (RB) 

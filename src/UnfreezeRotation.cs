@@ -22,17 +22,17 @@ public class UnfreezeRotation : MonoBehaviour
 	{ 
 		if (IsEnabled) 
 		{
-			bool DoesValidTag = false;
+			bool HasValidTag = false;
 			for (int i = 0; i < Tags.Length; i++) 
 			{
 				if (C.gameObject.tag == Tags[i])
 				{
-					DoesValidTag = true;
+					HasValidTag = true;
 					break;
 				}
 			}
 
-			if (DoesValidTag) 
+			if (HasValidTag) 
 			{
 				Unfreeze (this.gameObject);
 				Unfreeze (C.gameObject);

@@ -35,9 +35,9 @@ public class VoiceHandler : MonoBehaviour
 			{
 				// Integer Range excludes 100, so the roll is 1..100. Chance 25 plays about one
 				// time in four, and 0 never plays.
-				int DesiredValue = UnityEngine.Random.Range (0, 100) + 1;
+				int Roll = UnityEngine.Random.Range (0, 100) + 1;
 				// A clip that is still playing is never interrupted.
-				if (DesiredValue <= Chance && AS && !AS.isPlaying && Voices.Length > 0) 
+				if (Roll <= Chance && AS && !AS.isPlaying && Voices.Length > 0) 
 					AS.PlayOneShot (Voices [PickClipIndex()]); 
 			}
 		}
