@@ -69,7 +69,7 @@ public class SwipeManager : MonoBehaviour
 		}
 
 		float Angle = Mathf.Atan2(CurrentSwipeAction.rawDirection.y, CurrentSwipeAction.rawDirection.x) * Mathf.Rad2Deg;
-		int Sector = Mathf.RoundToInt(Mathf.Repeat(Angle, 360.0f) / 45.0f) % 8;
+		int Sector = Mathf.RoundToInt(Mathf.Repeat(Angle, 360.0f) / 45.0f) % Sectors.Length;
 		CurrentSwipeAction.direction = Sectors[Sector];
 
 		if (onSwipe != null)
